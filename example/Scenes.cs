@@ -86,10 +86,12 @@ public static class Scenes
     /// </summary>
     public static void Park(string stopCube, float seconds)
     {
-        GameObject.Find(stopCube).SendMessage("OnTriggerEnter", Find<Collider>("CarParkingCollider"));
+        GameObject cube = GameObject.Find(stopCube);
+        Collider parking = Find<Collider>("CarParkingCollider");
+        cube.SendMessage("OnTriggerEnter", parking);
         for (int i = 0; i < seconds / Time.fixedDeltaTime; i++)
         {
-            GameObject.Find(stopCube).SendMessage("OnTriggerStay", Find<Collider>("CarParkingCollider"));
+            cube.SendMessage("OnTriggerStay", parking);
             Frames(1);
         }
     }

@@ -23,6 +23,7 @@ public class Spline : MonoBehaviour
     public float GetClosestPointParam(Vector3 point, int iterations, float start, float end, float step)
     {
         float best = start;
+        float bestDistance = Vector3.Distance(GetPositionOnSpline(start), point);
         float from = start;
         float to = end;
         for (int i = 0; i <= iterations; i++)
@@ -31,9 +32,11 @@ public class Spline : MonoBehaviour
             for (int k = 0; k <= count; k++)
             {
                 float param = from + (to - from) * k / count;
-                if (Vector3.Distance(GetPositionOnSpline(param), point) < Vector3.Distance(GetPositionOnSpline(best), point))
+                float distance = Vector3.Distance(GetPositionOnSpline(param), point);
+                if (distance < bestDistance)
                 {
                     best = param;
+                    bestDistance = distance;
                 }
             }
             from = System.Math.Max(start, best - step);
