@@ -20,7 +20,7 @@ public static class Program
         Scenes.Click("MoreGame");
         Say("more games: " + Application.openedURL);
         Scenes.Click("Help");
-        Say("help has no script here, back to the main menu");
+        Say("help, then back to the main menu");
         GameData.LoadStartSurface();
         Scenes.Settle();
         Scenes.Click("StartGame");

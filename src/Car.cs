@@ -83,6 +83,7 @@ public class Car : MonoBehaviour {
 
 	public void BeginGetOffCar(){
 		currentPassagerIndex = 0;
+		passagers [currentPassagerIndex].gameObject.SetActive(true);
 		// Detaching leaves the passenger behind instead of moving with the bus.
 		passagers [currentPassagerIndex].transform.parent.gameObject.transform.parent = null;
 		passagers [currentPassagerIndex].GetComponent<PassagerControl>().BeginGetOffCar();

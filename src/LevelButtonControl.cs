@@ -99,6 +99,7 @@ public class LevelButtonControl : MonoBehaviour
                 ten.renderer.enabled = true;
             }
             lockLevel.gameObject.transform.localScale = Vector3.zero;
+            button.OnClick -= LoadLevel;
             button.OnClick += LoadLevel;
             button.enabled = true;
         }

@@ -38,8 +38,6 @@ public class PassagerControl : MonoBehaviour
 
     public void BeginGetOffCar()
     {
-        // Car leaves the first passenger hidden, so it shows itself again at the door.
-        gameObject.SetActive(true);
         transform.position = Car.GetInstance().godPoint.transform.position;
         gettingOff = true;
     }

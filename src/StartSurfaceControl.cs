@@ -17,6 +17,7 @@ public class StartSurfaceControl : MonoBehaviour
         GameData.loadingPlayerPrefs = loadingPlayerPrefs;
         ReadPlayerPrefs();
         StartCoroutine(ShowMovie());
+        b_StartGame.OnClick -= StartGame;
         b_StartGame.OnClick += StartGame;
     }
 

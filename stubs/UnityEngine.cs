@@ -383,7 +383,6 @@ namespace UnityEngine
         }
     }
 
-    // Nothing is animated here.
     public class Animator : Behaviour
     {
         public void SetFloat(string name, float value)
@@ -461,7 +460,6 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        // No device here: does nothing.
         public static void Vibrate()
         {
         }

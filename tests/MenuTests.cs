@@ -29,6 +29,10 @@ public class MenuTests
         Scenes.Click("Setting");
         Assert.Equal("Setting", Scenes.current);
         Scenes.Load("StartSurface");
+        GameObject.Find("StartSurfaceControl").SetActive(false);
+        Scenes.Click("StartGame");
+        Assert.Equal("StartSurface", Scenes.current);
+        Scenes.Load("StartSurface");
         tk2dUIItem start = Scenes.Find<tk2dUIItem>("StartGame");
         Scenes.Click("StartGame");
         Assert.True(start.audio.isPlaying);
