@@ -68,8 +68,8 @@ public class Car : MonoBehaviour {
 	public void NextPassagerGetOn(){
 		emptyBus = false;
 		// Parents the passenger's parent object to the bus so it rides along while hidden.
-		passagers [currentPassagerIndex].transform.parent.gameObject.transform.parent = gameObject.transform;
-		passagers [currentPassagerIndex].gameObject.SetActive(false);
+		passagers [currentPassagerIndex].transform.parent.parent = transform;
+		passagers [currentPassagerIndex].SetActive(false);
 		currentPassagerIndex++;
 		// Each finished passenger chains the next; after the last, the door toggle is enabled
 		// again.
@@ -83,17 +83,17 @@ public class Car : MonoBehaviour {
 
 	public void BeginGetOffCar(){
 		currentPassagerIndex = 0;
-		passagers [currentPassagerIndex].gameObject.SetActive(true);
+		passagers [currentPassagerIndex].SetActive(true);
 		// Detaching leaves the passenger behind instead of moving with the bus.
-		passagers [currentPassagerIndex].transform.parent.gameObject.transform.parent = null;
+		passagers [currentPassagerIndex].transform.parent.parent = null;
 		passagers [currentPassagerIndex].GetComponent<PassagerControl>().BeginGetOffCar();
 	}
 
 	public void NextPassagerGetOff(){
-		passagers [currentPassagerIndex].transform.parent.gameObject.transform.parent = null;
+		passagers [currentPassagerIndex].transform.parent.parent = null;
 		currentPassagerIndex++;
 		if (currentPassagerIndex < passagers.Length) {
-			passagers [currentPassagerIndex].gameObject.SetActive(true);
+			passagers [currentPassagerIndex].SetActive(true);
 			passagers [currentPassagerIndex].GetComponent<PassagerControl>().BeginGetOffCar();
 		} 
 		else {

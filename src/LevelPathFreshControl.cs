@@ -41,15 +41,15 @@ public class LevelPathFreshControl : MonoBehaviour
     {
         if (Car.GetInstance().emptyBus)
         {
-            currentPercent = getOnStationPath.spline.GetClosestPointParam(Car.GetInstance().gameObject.transform.position, 5, 0, 1, 0.01f);
+            currentPercent = getOnStationPath.spline.GetClosestPointParam(Car.GetInstance().transform.position, 5, 0, 1, 0.01f);
             currentPercent = currentPercent * splinePercents[0];
         }
         else
         {
-            currentPercent = getOffStationPath.spline.GetClosestPointParam(Car.GetInstance().gameObject.transform.position, 5, 0, 1, 0.01f);
+            currentPercent = getOffStationPath.spline.GetClosestPointParam(Car.GetInstance().transform.position, 5, 0, 1, 0.01f);
             // The second leg starts where the first ends. With shares 0.75 and 0.25, halfway along
             // it gives 0.75 + 0.125 = 0.875.
-            currentPercent = currentPercent * splinePercents[1] + 1 * splinePercents[0];
+            currentPercent = currentPercent * splinePercents[1] + splinePercents[0];
         }
 
         GameMain.GetInstance().FreshTargetPosition(currentPercent);

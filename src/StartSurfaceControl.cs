@@ -131,8 +131,6 @@ public class StartSurfaceControl : MonoBehaviour
 
     IEnumerator ShowMovie()
     {
-        float m_time = 1.0f;
-
         yield return new WaitForSeconds(0.0f);
     }
 }
