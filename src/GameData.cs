@@ -8,8 +8,8 @@ using UnityEngine;
 public static class GameData
 {
     public static bool isPC = true;
-    public static bool isEnglisgVersion = false;
-    public static bool isDebugVersioin = false;
+    public static bool isEnglishVersion = false;
+    public static bool isDebugVersion = false;
 
     public static bool isOnSound = true;
     public static float soundValue = 1;

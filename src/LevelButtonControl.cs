@@ -22,7 +22,7 @@ public class LevelButtonControl : MonoBehaviour
         // The level number is the button name from its eighth character on. For example, seven
         // characters followed by "12" gives level 12. Any other suffix makes Convert throw.
         level = System.Convert.ToInt32(button.name.Substring(7));
-        if (GameData.isDebugVersioin)
+        if (GameData.isDebugVersion)
         {
             // Debug builds read grades from their own keys, so they never mix with saved progress.
             grade = PlayerPrefs.GetInt("DebugLevel" + level.ToString(), -1);
@@ -91,7 +91,7 @@ public class LevelButtonControl : MonoBehaviour
         }
 
         // Debug builds show and unlock every level whatever the saved grade.
-        if (GameData.isDebugVersioin)
+        if (GameData.isDebugVersion)
         {
             one.renderer.enabled = true;
             if (ten != null)

@@ -93,11 +93,11 @@ public class StartSurfaceControl : MonoBehaviour
         }
         if (Application.systemLanguage == SystemLanguage.English)
         {
-            GameData.isEnglisgVersion = true;
+            GameData.isEnglishVersion = true;
         }
         else
         {
-            GameData.isEnglisgVersion = true;
+            GameData.isEnglishVersion = true;
         }
 
         // The default of 2 means a first run starts with sound on. Saved values are 2 for on and 1

@@ -108,9 +108,9 @@ public class MenuTests
     [Fact]
     public void TheDebugBuildOpensEveryLevel()
     {
-        GameData.isDebugVersioin = true;
+        GameData.isDebugVersion = true;
         Scenes.Load("ChooseLevel");
-        GameData.isDebugVersioin = false;
+        GameData.isDebugVersion = false;
         Assert.True(Scenes.Find<tk2dUIItem>("Button_2").enabled);
         Assert.True(Scenes.Find<tk2dSprite>("One2").renderer.enabled);
     }
