@@ -26,7 +26,7 @@ public class DogControl : MonoBehaviour {
 				// walk.
 				currentState = Random.Range (-1.0f, 1.0f);
 				if (currentState <= -0.4f) {
-					SetLookRighState ();
+					SetLookRightState ();
 				} else if (currentState <= -0.1f) {
 					SetLookLeftState ();
 				} else if (currentState > 0) {
@@ -66,12 +66,12 @@ public class DogControl : MonoBehaviour {
 		dogAnimator.SetFloat ("DogWalkState", currentState);
 	}
 
-	public void SetLookRighState(){
+	public void SetLookRightState(){
 		inWalkState = false;
 		dotSplineAnimator.inWalking = false;
 		currentState = 0;
 		dogAnimator.SetFloat ("DogWalkState", currentState);
-		Debug.Log ("SetLookRighState");
+		Debug.Log ("SetLookRightState");
 		StartCoroutine (StartSetLookRightState ());
 	}
 	IEnumerator StartSetLookRightState(){
