@@ -27,13 +27,13 @@ public class LevelPathFreshControl : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        float a = getOnStationPath.GetLength();
-        float b = getOffStationPath.GetLength();
+        float getOnLength = getOnStationPath.GetLength();
+        float getOffLength = getOffStationPath.GetLength();
 
         // Each spline's share of the total length. Lengths 300 and 100 give 0.75 and 0.25. The
         // array needs at least two slots.
-        splinePercents[0] = a / (a + b);
-        splinePercents[1] = b / (a + b);
+        splinePercents[0] = getOnLength / (getOnLength + getOffLength);
+        splinePercents[1] = getOffLength / (getOnLength + getOffLength);
 	}
 	
 	// Update is called once per frame

@@ -102,8 +102,8 @@ public class StartSurfaceControl : MonoBehaviour
 
         // The default of 2 means a first run starts with sound on. Saved values are 2 for on and 1
         // for off, and the 1.001 threshold sits between them.
-        float a = PlayerPrefs.GetFloat("SoundValue", 2);
-        if (a > 1.001f)
+        float savedSound = PlayerPrefs.GetFloat("SoundValue", 2);
+        if (savedSound > 1.001f)
         {
             GameData.isOnSound = true;
         }
@@ -114,8 +114,8 @@ public class StartSurfaceControl : MonoBehaviour
         // Only on or off is remembered; volume is reset to 1 on every start.
         GameData.soundValue = 1;
 
-        float b = PlayerPrefs.GetFloat("BgmValue", 2);
-        if (b > 1.001f)
+        float savedBgm = PlayerPrefs.GetFloat("BgmValue", 2);
+        if (savedBgm > 1.001f)
         {
             GameData.isOnBgm = true;
         }
