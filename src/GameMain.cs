@@ -67,6 +67,6 @@ public class GameMain : MonoBehaviour
     /// </summary>
     public void FreshTargetPosition(float percent)
     {
-        targetSprite.gameObject.transform.localPosition = pathStartPosition + (pathEndPosition - pathStartPosition) * percent;
+        targetSprite.transform.localPosition = pathStartPosition + (pathEndPosition - pathStartPosition) * percent;
     }
 }
